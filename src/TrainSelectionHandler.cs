@@ -654,11 +654,13 @@ public class TrainSelectionHandler : MonoBehaviour
 
 	private void OnPrevClick()
 	{
-		// The index is clamped at 0, and nothing moves when it already was 0.
+		// The index is clamped at 0, and nothing moves when it already was 0: the input lock taken
+		// by OnButtonClick is given back.
 		GlobalVariables.i_CurrentTrainSelected--;
 		if (GlobalVariables.i_CurrentTrainSelected < 0)
 		{
 			GlobalVariables.i_CurrentTrainSelected = 0;
+			GlobalVariables.mMenuState = eMENU_STATE.TrainSelection;
 			return;
 		}
 		multiplyVal = 1;
@@ -670,10 +672,12 @@ public class TrainSelectionHandler : MonoBehaviour
 	private void OnNextClick()
 	{
 		GlobalVariables.i_CurrentTrainSelected++;
-		// The index is clamped at the last train, and nothing moves when it already was there.
+		// The index is clamped at the last train, and nothing moves when it already was there: the
+		// input lock taken by OnButtonClick is given back.
 		if (GlobalVariables.i_CurrentTrainSelected >= GlobalVariables.iTotalTrainsAvalaiable)
 		{
 			GlobalVariables.i_CurrentTrainSelected = GlobalVariables.iTotalTrainsAvalaiable - 1;
+			GlobalVariables.mMenuState = eMENU_STATE.TrainSelection;
 			return;
 		}
 		multiplyVal = -1;
