@@ -15,7 +15,7 @@ public class TrainSelectionScene
 
 	public Image PlayButton, BuyButton;
 
-	public Text TrainCost;
+	public Text TrainCost, Coins, Stars;
 
 	public GameObject ConnectButton, UnlockAllLevelsButton, UnlockAllTrainsButton;
 
@@ -75,8 +75,8 @@ public class TrainSelectionScene
 		Set(h, "_gPriceTag", NewImage("PriceTag"));
 		Set(h, "_gBuyText", NewText("BuyText"));
 		Set(h, "_tTrainCost", scene.TrainCost = NewText("TrainCost"));
-		Set(h, "_tAvaliableCoinCount", NewText("Coins"));
-		Set(h, "_tAvaliableStarCount", NewText("Stars"));
+		Set(h, "_tAvaliableCoinCount", scene.Coins = NewText("Coins"));
+		Set(h, "_tAvaliableStarCount", scene.Stars = NewText("Stars"));
 		Set(h, "_AllTrainsText", NewText("AllTrains"));
 		Set(h, "_scrollContent", (h.contentViewer = new GameObject("Content")).AddComponent<RectTransform>());
 		h._fconnect_btn = scene.ConnectButton = new GameObject("Connect");
@@ -147,7 +147,7 @@ public class TrainSelectionScene
 		string on = (PlayButton.enabled ? " Play" : string.Empty) + (BuyButton.enabled ? " Buy" : string.Empty) + (ConnectButton.activeSelf ? " connect" : string.Empty);
 		return "train " + (GlobalVariables.i_CurrentTrainSelected + 1) + ": " + h.Train_name_txt.text + ", " + h.Train_pType_txt.text + ", " + h.Train_Guage_txt.text + ", " + h.Train_pOut_txt.text
 			+ " | price " + (TrainCost.text == string.Empty ? "-" : TrainCost.text) + " | on:" + on
-			+ " | coins " + PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable) + " | stars " + PlayerPrefs.GetInt(GlobalVariables.sTotalStarsGained)
+			+ " | coins " + Coins.text + " | stars " + Stars.text
 			+ " | " + GlobalVariables.mMenuState + " | popup " + (h._UnlockPopUp.gameObject.activeSelf ? "on" : "off")
 			+ " | shop " + (h._Shoppage.activeSelf ? "on at x " + h.contentViewer.transform.localPosition.x : "off");
 	}
