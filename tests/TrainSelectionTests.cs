@@ -124,13 +124,13 @@ public class TrainSelectionTests
 	[Fact]
 	public void ClicksAreIgnoredWhileTheScreenAnimatesOrChangesState()
 	{
-		TrainSelectionHandler h = Enter();
+		Enter();
 		_scene.Press("Next");
 		_scene.Press("Next");
 		Time.Run(5f);
 		Assert.Equal(1, GlobalVariables.i_CurrentTrainSelected);
 		GlobalVariables.i_CurrentTrainSelected = 0;
-		h = Enter();
+		Enter();
 		_scene.Press("Play");
 		_scene.Press("Back");
 		Time.Run(1f);
