@@ -475,7 +475,7 @@ public class TrainSelectionHandler : MonoBehaviour
 				break;
 			case eBUTTON_CALL_STATE.UnlockAllLevelNTrain:
 				UnlockAllTrains();
-				((ExternalInterfaceIAPListener)ExternalInterfaceHandler.Instance.GetComponent(typeof(ExternalInterfaceIAPListener))).SendCallBackFromIAP(eBUTTON_CALL_STATE.UnlockAllLevels, _status);
+				ExternalInterfaceHandler.Instance.GetComponent<ExternalInterfaceIAPListener>().SendCallBackFromIAP(eBUTTON_CALL_STATE.UnlockAllLevels, _status);
 				shp_ = FindObjectOfType<ButtonVisibilityForShopAndChangeText>();
 				if (shp_)
 				{
