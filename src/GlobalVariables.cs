@@ -17,8 +17,6 @@ public class GlobalVariables
 	/// </summary>
 	public static string sSceneToBeLoaded;
 
-	public static int iCurrentLevel;
-
 	public const int iTotalTrainsAvalaiable = 10;
 
 	public const int iTotalLevels = 20;

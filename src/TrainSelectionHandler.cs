@@ -502,7 +502,7 @@ public class TrainSelectionHandler : MonoBehaviour
 	public void SetCoinAndClose()
 	{
 		_tAvaliableCoinCount.text = string.Empty + PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable);
-		_UnlockPopUp.gameObject.SetActive(true); ;
+		_UnlockPopUp.gameObject.SetActive(true);
 		GlobalVariables.mMenuState = eMENU_STATE.TrainSelection;
 	}
 
@@ -521,16 +521,15 @@ public class TrainSelectionHandler : MonoBehaviour
 	/// </summary>
 	private void StarsCount()
 	{
-		string text = GlobalVariables.sStarsGainedInEachLevel + GlobalVariables.iCurrentLevel.ToString();
-		int @int = PlayerPrefs.GetInt(text);
-		int num = 0;
+		string key;
+		int totalStars = 0;
 		for (int i = 1; i <= GlobalVariables.iTotalLevels; i++)
 		{
-			text = GlobalVariables.sStarsGainedInEachLevel + i.ToString();
-			num += PlayerPrefs.GetInt(text);
+			key = GlobalVariables.sStarsGainedInEachLevel + i.ToString();
+			totalStars += PlayerPrefs.GetInt(key);
 		}
-		PlayerPrefs.SetInt(GlobalVariables.sTotalStarsGained, num);
-		Debug.Log("Total Stars : " + num);
+		PlayerPrefs.SetInt(GlobalVariables.sTotalStarsGained, totalStars);
+		Debug.Log("Total Stars : " + totalStars);
 		_tAvaliableStarCount.text = PlayerPrefs.GetInt(GlobalVariables.sTotalStarsGained).ToString();
 	}
 
@@ -623,8 +622,7 @@ public class TrainSelectionHandler : MonoBehaviour
 
 	private void MoveTrainToCenterpart()
 	{
-		GameObject gameObject = _selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected].gameObject;
-		iTween.MoveTo(gameObject, iTween.Hash("position", _centerPos, "time", 3f, "delay", 0.25f, "easetype", iTween.EaseType.easeInOutQuad));
+		iTween.MoveTo(_selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected].gameObject, iTween.Hash("position", _centerPos, "time", 3f, "delay", 0.25f, "easetype", iTween.EaseType.easeInOutQuad));
 		// Matches the 3 s tween time, but the tween itself starts 0.25 s late.
 		Invoke("SetParentAndStartRotation", 3f);
 	}
@@ -647,8 +645,7 @@ public class TrainSelectionHandler : MonoBehaviour
 	private void MoveTrainToItsPosition()
 	{
 		_selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected + multiplyVal].setParent(null);
-		GameObject gameObject = _selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected + multiplyVal].gameObject;
-		iTween.MoveTo(gameObject, iTween.Hash("position", _selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected + multiplyVal]._startPos, "time", 3f, "delay", 0.25f, "easetype", iTween.EaseType.easeInOutQuad));
+		iTween.MoveTo(_selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected + multiplyVal].gameObject, iTween.Hash("position", _selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected + multiplyVal]._startPos, "time", 3f, "delay", 0.25f, "easetype", iTween.EaseType.easeInOutQuad));
 		Invoke("setRotatingBaseToProperEntryRotation", 3.1f);
 	}
 
