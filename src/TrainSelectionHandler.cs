@@ -540,16 +540,16 @@ public class TrainSelectionHandler : MonoBehaviour
 	/// </summary>
 	private void OnBuyTrainClick()
 	{
-		int num = GlobalVariables.i_CurrentTrainSelected + 1;
+		int trainID = GlobalVariables.i_CurrentTrainSelected + 1;
 		int trainCost = getTrainCost(GlobalVariables.i_CurrentTrainSelected + 1);
-		int num2 = PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable);
-		if (num2 >= trainCost)
+		int coins = PlayerPrefs.GetInt(GlobalVariables.sTotalCoinsAvaliable);
+		if (coins >= trainCost)
 		{
-			num2 -= trainCost;
-			OnUnlockTrain(num);
-			PlayerPrefs.SetInt(GlobalVariables.sTotalCoinsAvaliable, num2);
+			coins -= trainCost;
+			OnUnlockTrain(trainID);
+			PlayerPrefs.SetInt(GlobalVariables.sTotalCoinsAvaliable, coins);
 			SetCoinAndStarData();
-			CheckWhetherTrainUnlocked(num);
+			CheckWhetherTrainUnlocked(trainID);
 			SetVisibilityOfBuyButton(GlobalVariables.i_CurrentTrainSelected + 1);
 			CheckAllTrainsUnlocked();
 			return;
@@ -719,12 +719,12 @@ public class TrainSelectionHandler : MonoBehaviour
 		// Writes both the count and a string of iTotalTrainsAvalaiable '1's. The two must agree
 		// with CheckAllTrainsUnlocked's literal for ten trains.
 		PlayerPrefs.SetInt(GlobalVariables.sTotalTrainsUnlocked, GlobalVariables.iTotalTrainsAvalaiable);
-		string text = string.Empty;
+		string unlockString = string.Empty;
 		for (int i = 0; i < GlobalVariables.iTotalTrainsAvalaiable; i++)
 		{
-			text += "1";
+			unlockString += "1";
 		}
-		PlayerPrefs.SetString(GlobalVariables.sTrainsUnlockedString, text);
+		PlayerPrefs.SetString(GlobalVariables.sTrainsUnlockedString, unlockString);
 		CheckWhetherTrainUnlocked(GlobalVariables.i_CurrentTrainSelected + 1);
 		SetVisibilityOfBuyButton(GlobalVariables.i_CurrentTrainSelected + 1);
 		CheckAllTrainsUnlocked();
@@ -757,9 +757,9 @@ public class TrainSelectionHandler : MonoBehaviour
 			PlayerPrefs.SetString(GlobalVariables.sTrainsUnlockedString, "1000000000");
 		}
 		bool result = false;
-		string text = PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString);
+		string unlockString = PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString);
 		// Checks a single character. Any character other than '1' counts as locked.
-		if (text.Substring(trainID - 1, 1) == "1")
+		if (unlockString.Substring(trainID - 1, 1) == "1")
 		{
 			result = true;
 		}
@@ -776,38 +776,38 @@ public class TrainSelectionHandler : MonoBehaviour
 		{
 			PlayerPrefs.SetString(GlobalVariables.sTrainsUnlockedString, "1000000000");
 		}
-		string text;
-		text= PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString);
-		if (text.Substring(trainID - 1, 1) == "1")
+		string unlockString;
+		unlockString= PlayerPrefs.GetString(GlobalVariables.sTrainsUnlockedString);
+		if (unlockString.Substring(trainID - 1, 1) == "1")
 		{
 			return;
 		}
-		string text2 = string.Empty;
+		string newUnlockString = string.Empty;
 		// Rebuilds the string one character at a time, replacing only position trainID - 1 and
 		// keeping the length unchanged.
-		for (int i = 0; i < text.Length; i++)
+		for (int i = 0; i < unlockString.Length; i++)
 		{
 			if (i == trainID - 1)
 			{
-				text2 += "1";
+				newUnlockString += "1";
 			}
 			else
 			{
-				text2 += text[i];
+				newUnlockString += unlockString[i];
 			}
 		}
-		text = text2;
-		int num = PlayerPrefs.GetInt(GlobalVariables.sTotalTrainsUnlocked);
-		num++;
+		unlockString = newUnlockString;
+		int unlockedCount = PlayerPrefs.GetInt(GlobalVariables.sTotalTrainsUnlocked);
+		unlockedCount++;
 		// The count is capped at the total, in case it had already been set to the maximum
 		// elsewhere.
-		if (num > GlobalVariables.iTotalTrainsAvalaiable)
+		if (unlockedCount > GlobalVariables.iTotalTrainsAvalaiable)
 		{
-			num = GlobalVariables.iTotalTrainsAvalaiable;
+			unlockedCount = GlobalVariables.iTotalTrainsAvalaiable;
 		}
-		Debug.Log(text);
-		PlayerPrefs.SetInt(GlobalVariables.sTotalTrainsUnlocked, num);
-		PlayerPrefs.SetString(GlobalVariables.sTrainsUnlockedString, text);
+		Debug.Log(unlockString);
+		PlayerPrefs.SetInt(GlobalVariables.sTotalTrainsUnlocked, unlockedCount);
+		PlayerPrefs.SetString(GlobalVariables.sTrainsUnlockedString, unlockString);
 		SetVisibilityOfBuyButton(trainID);
 	}
 	void openpopup()
@@ -1020,12 +1020,12 @@ public class TrainSelectionHandler : MonoBehaviour
 			trainSelectionUIVisibility(true);
 			return;
 		}
-		int num = PlayerPrefs.GetInt("UnlockTrainPopUpCount");
-		num++;
-		PlayerPrefs.SetInt("UnlockTrainPopUpCount", num);
+		int popUpCount = PlayerPrefs.GetInt("UnlockTrainPopUpCount");
+		popUpCount++;
+		PlayerPrefs.SetInt("UnlockTrainPopUpCount", popUpCount);
 		// The unlock popup appears on every third entry to this screen. Entries after all trains
 		// are unlocked are not counted.
-		if (num % 3 == 0)
+		if (popUpCount % 3 == 0)
 		{
 			ShowUnlockTrainPopUP();
 		}
