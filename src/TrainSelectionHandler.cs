@@ -908,13 +908,13 @@ public class TrainSelectionHandler : MonoBehaviour
 					text = "5,00,000";
 					break;
 			}
-			_tTrainCost.text = string.Empty + text;
+			_tTrainCost.text = text;
 		}
 		Debug.Log("train id " + trainID);
-		Train_name_txt.text = string.Empty + Train_names[trainID - 1];
-		Train_pType_txt.text = string.Empty + Train_ptype[trainID - 1];
-		Train_Guage_txt.text = string.Empty + Train_Guage[trainID - 1];
-		Train_pOut_txt.text = string.Empty + Train_pOut[trainID - 1] + "KW";
+		Train_name_txt.text = Train_names[trainID - 1];
+		Train_pType_txt.text = Train_ptype[trainID - 1];
+		Train_Guage_txt.text = Train_Guage[trainID - 1];
+		Train_pOut_txt.text = Train_pOut[trainID - 1] + "KW";
 		// This also runs after single purchases, so the unlock-all button hides as soon as the
 		// last train is bought.
 		if (PlayerPrefs.GetInt(GlobalVariables.sTotalTrainsUnlocked) >= GlobalVariables.iTotalTrainsAvalaiable)
