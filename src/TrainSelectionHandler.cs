@@ -224,8 +224,8 @@ public class TrainSelectionHandler : MonoBehaviour
 	}
 	private void DisablePages(bool trainsele=false,bool Shoppage=false)
 	{
-		_trainselectionpage.gameObject.SetActive(trainsele);
-		_Shoppage.gameObject.SetActive(Shoppage);
+		_trainselectionpage.SetActive(trainsele);
+		_Shoppage.SetActive(Shoppage);
 
 
 	}
@@ -346,14 +346,14 @@ public class TrainSelectionHandler : MonoBehaviour
 					SoundController.Instance.OnButtonClick();
 					// Shop scroll positions: -732 shows the second page, 254 the first.
 					// OnShopClick resets to 254 to match.
-					iTween.MoveTo(contentViewer.gameObject, iTween.Hash("x", -732, "islocal", true));
+					iTween.MoveTo(contentViewer, iTween.Hash("x", -732, "islocal", true));
 					prev_btn.SetActive(true);
 					Next_btn.SetActive(false);
 				}
 				else if (_btnName == "PrevStore")
 				{
 					SoundController.Instance.OnButtonClick();
-					iTween.MoveTo(contentViewer.gameObject, iTween.Hash("x", 254, "islocal", true));
+					iTween.MoveTo(contentViewer, iTween.Hash("x", 254, "islocal", true));
 					Next_btn.SetActive(true);
 					prev_btn.SetActive(false);
 				}

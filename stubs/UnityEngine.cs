@@ -40,11 +40,6 @@ namespace UnityEngine
 
 		public bool activeSelf { get; private set; } = true;
 
-		public GameObject gameObject
-		{
-			get { return this; }
-		}
-
 		public GameObject(string name)
 		{
 			this.name = name;
