@@ -14,19 +14,19 @@ public class TrainSelectionHandler : MonoBehaviour
 	/// The four spec arrays are indexed by trainID - 1 and must stay the same length as the unlock
 	/// string and _selectionTrainScrs.
 	/// </summary>
-	private string[] Train_names = new string[10] {
+	private string[] Train_names = new string[GlobalVariables.iTotalTrainsAvalaiable] {
         "Lanceman Scot", "Trans Riviera", "Maddington Rail", "Tinyman Flight", "Ornish Scot",
     "Cathredal Flyer", "Dorset Belle", "Jetsetter Dream", "Highland Track", "Lancastrian Trot"};
 
-	private string[] Train_ptype = new string[10] { 
+	private string[] Train_ptype = new string[GlobalVariables.iTotalTrainsAvalaiable] { 
         "COAL", "STEAM", "COAL","STEAM", "ELECTRIC", "SOLAR", "ELECTRIC", "SOLAR", "ELECTRIC",
     "STEAM"};
 
-	private string[] Train_Guage = new string[10] {
+	private string[] Train_Guage = new string[GlobalVariables.iTotalTrainsAvalaiable] {
         "1800MM", "1970MM", "1625MM", "1762MM", "1824MM", "1400MM", "1600MM", "1700MM", "1865MM",
     "1926MM"};
 
-	private string[] Train_pOut = new string[10] {
+	private string[] Train_pOut = new string[GlobalVariables.iTotalTrainsAvalaiable] {
         "750", "820", "910","980",
         "1050", "1110", "1200", "1510", "1715", "1900"
 	};
