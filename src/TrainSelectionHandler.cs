@@ -114,7 +114,7 @@ public class TrainSelectionHandler : MonoBehaviour
 	/// Which neighbour of the current train is sent back to its slot: +1 after Prev (the train left
 	/// was one index higher), -1 after Next.
 	/// </summary>
-	private int multiplyVal = 1;
+	private int previousTrainOffset = 1;
 
 	public Text Train_name_txt, Train_pType_txt, Train_Guage_txt, Train_pOut_txt;
 
@@ -637,15 +637,15 @@ public class TrainSelectionHandler : MonoBehaviour
 	private void setRotationBaseToTrainProperExitAniamtion()
 	{
 		_CenterRotatingBase.GetComponent<CenterBaseRotation>().enabled = false;
-		// Uses multiplyVal to address the train that was centred before the index changed.
-		iTween.RotateTo(_CenterRotatingBase.gameObject, iTween.Hash("y", _selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected + multiplyVal].mf_AngleForTrain, "time", 1f, "easetype", iTween.EaseType.linear, "islocal", true));
+		// Uses previousTrainOffset to address the train that was centred before the index changed.
+		iTween.RotateTo(_CenterRotatingBase.gameObject, iTween.Hash("y", _selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected + previousTrainOffset].mf_AngleForTrain, "time", 1f, "easetype", iTween.EaseType.linear, "islocal", true));
 		Invoke("MoveTrainToItsPosition", 1f);
 	}
 
 	private void MoveTrainToItsPosition()
 	{
-		_selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected + multiplyVal].setParent(null);
-		iTween.MoveTo(_selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected + multiplyVal].gameObject, iTween.Hash("position", _selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected + multiplyVal]._startPos, "time", 3f, "delay", 0.25f, "easetype", iTween.EaseType.easeInOutQuad));
+		_selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected + previousTrainOffset].setParent(null);
+		iTween.MoveTo(_selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected + previousTrainOffset].gameObject, iTween.Hash("position", _selectionTrainScrs[GlobalVariables.i_CurrentTrainSelected + previousTrainOffset]._startPos, "time", 3f, "delay", 0.25f, "easetype", iTween.EaseType.easeInOutQuad));
 		Invoke("setRotatingBaseToProperEntryRotation", 3.1f);
 	}
 
@@ -660,7 +660,7 @@ public class TrainSelectionHandler : MonoBehaviour
 			GlobalVariables.mMenuState = eMENU_STATE.TrainSelection;
 			return;
 		}
-		multiplyVal = 1;
+		previousTrainOffset = 1;
 		OnButtonClickForTrainChange();
 		trainSelectionUIVisibility(false);
 		Invoke("SetButtonvisibilityInStart", 1.5f);
@@ -677,7 +677,7 @@ public class TrainSelectionHandler : MonoBehaviour
 			GlobalVariables.mMenuState = eMENU_STATE.TrainSelection;
 			return;
 		}
-		multiplyVal = -1;
+		previousTrainOffset = -1;
 		trainSelectionUIVisibility(false);
 		Invoke("SetButtonvisibilityInStart", 1.5f);
 		OnButtonClickForTrainChange();
