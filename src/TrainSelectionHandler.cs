@@ -521,11 +521,10 @@ public class TrainSelectionHandler : MonoBehaviour
 	/// </summary>
 	private void StarsCount()
 	{
-		string key;
 		int totalStars = 0;
 		for (int i = 1; i <= GlobalVariables.iTotalLevels; i++)
 		{
-			key = GlobalVariables.sStarsGainedInEachLevel + i.ToString();
+			string key = GlobalVariables.sStarsGainedInEachLevel + i.ToString();
 			totalStars += PlayerPrefs.GetInt(key);
 		}
 		PlayerPrefs.SetInt(GlobalVariables.sTotalStarsGained, totalStars);
